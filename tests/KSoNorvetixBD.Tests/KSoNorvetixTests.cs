@@ -41,7 +41,7 @@ namespace KSoNorvetixBD.Tests
         public void AS_ApplyUpdates_GuardaLasFilas()
         {
             KSoNorvetix kso = servidor.Login();
-            object parms = "";
+            object parms = DBNull.Value;
             Assert.Equal(DBNull.Value, kso.AS_ApplyUpdates("APLICAR", new object[] { "Ana", "Luis" }, 0, out errors, ref owner));
             Assert.Equal(0, errors);
             Assert.Equal(new object[] { "Ana", "Luis" }, kso.AS_GetRecords("APLICAR", -1, out recs, 0, null, ref parms, ref owner));
@@ -50,7 +50,7 @@ namespace KSoNorvetixBD.Tests
         [Fact]
         public void AS_GetRecords_DevuelveLasFilasPedidas()
         {
-            object parms = DBNull.Value;
+            object parms = new object[] { "p" };
             Assert.Equal(new object[] { "Ana" }, ConFilas("REGISTROS", "Ana", "Luis").AS_GetRecords("REGISTROS", 1, out recs, 0, "", ref parms, ref owner));
             Assert.Equal(1, recs);
             Assert.Equal("", parms);
