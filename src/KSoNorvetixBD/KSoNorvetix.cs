@@ -20,7 +20,7 @@ namespace KSoNorvetixBD
             string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
             object g_data_in, g_data_out;
             string g_Txterror;
-            string g_valueA,g_valueB;
+            string g_host,g_port;
 
         
         public KSoNorvetix() {}
@@ -486,16 +486,16 @@ namespace KSoNorvetixBD
         #endregion
 
         private void InicializaServer() {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1) {
                 throw new COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB) {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<ServiceReference.IKSoNorvetixWCF>(valueA, valueB).Channel;
+        public void Set_Appserver(string host, string port) {
+            g_host = host;
+            g_port = port;
+            com = new ServiceWrapper<ServiceReference.IKSoNorvetixWCF>(host, port).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e) {
