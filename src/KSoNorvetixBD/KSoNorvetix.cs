@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using System.Runtime.InteropServices;
-using System.ServiceModel.Description;
 using KactusDiscovery;
 
 namespace KSoNorvetixBD
@@ -60,7 +59,7 @@ namespace KSoNorvetixBD
             if (Params is DBNull) Params = "";
 
             Object[] _params;
-            if ((Params is Object[]) && !(Params is DBNull))
+            if (Params is Object[])
                 _params = (Object[])Params;
             else
             {
@@ -240,9 +239,8 @@ namespace KSoNorvetixBD
             {
                 g_data_in = p_data_in;
 
-                object[] _data_in = (object[])p_data_in;
                 object[] _data_out;
-                int res = com.ProgramLogin(_data_in, out _data_out, out p_txtError);   
+                int res = com.ProgramLogin((object[])p_data_in, out _data_out, out p_txtError);   
                 
                 p_data_out = _data_out;
                 return res;    
@@ -359,10 +357,8 @@ namespace KSoNorvetixBD
         {
             try
             {
-                Object[] _pArrPrograma = (Object[])pArrPrograma;
-
                 Object[] _data_out;
-                com.BuscarPathProgramaArreglo(_pArrPrograma, pStParams, pStTipUsua,
+                com.BuscarPathProgramaArreglo((Object[])pArrPrograma, pStParams, pStTipUsua,
                                                         pStCodUsua, out _data_out);
                 
                 pDataOUT = _data_out;
@@ -389,11 +385,7 @@ namespace KSoNorvetixBD
         {
             try
             {
-                object[] _data_in = (object[])pDataIN;
-
-                int _data_out = com.GenerarRMT(_data_in);
-                
-                return _data_out;
+                return com.GenerarRMT((object[])pDataIN);
              }
             catch (FaultException ex)
             {
@@ -417,9 +409,7 @@ namespace KSoNorvetixBD
         {
             try
             {
-                object[] _data_in = (object[])pDataIN;
-                
-                com.AsignaEmpresa(_data_in);
+                com.AsignaEmpresa((object[])pDataIN);
              }
             catch (FaultException ex)
             {
@@ -443,9 +433,8 @@ namespace KSoNorvetixBD
         {
         try
             {
-                object[] _data_in = (object[])pDataIN;
                 object[] _data_out;
-                int res = com.EjecutarSQL(_data_in, out _data_out, out pStError);
+                int res = com.EjecutarSQL((object[])pDataIN, out _data_out, out pStError);
                 
                 pDataOUT = _data_out;
                     
@@ -458,9 +447,8 @@ namespace KSoNorvetixBD
             catch (CommunicationException)
             {
                 InicializaServer();
-                object[] _data_in = (object[])pDataIN;
                 object[] _data_out;
-                int res = com.EjecutarSQL(_data_in, out _data_out, out pStError);
+                int res = com.EjecutarSQL((object[])pDataIN, out _data_out, out pStError);
                 
                 pDataOUT = _data_out;
                     
@@ -469,9 +457,8 @@ namespace KSoNorvetixBD
             catch (TimeoutException)
             {
                 InicializaServer();
-                object[] _data_in = (object[])pDataIN;
                 object[] _data_out;
-                int res = com.EjecutarSQL(_data_in, out _data_out, out pStError);
+                int res = com.EjecutarSQL((object[])pDataIN, out _data_out, out pStError);
                 
                 pDataOUT = _data_out;
                     
